@@ -85,16 +85,14 @@ namespace RCBot2HookInfoUpdate
             string keyOS = "\"" + OS + "\"";
             int OSPos = findIn.IndexOf(keyOS);
             findIn = findIn.Substring(OSPos);
-            int keyOSlen = keyOS.Length;
-            findIn = findIn.Substring(keyOSlen);
+            findIn = findIn.Substring(keyOS.Length);
             // The value is the text between the next pair of quotes after the OS label, so
             // "windows" "12" yields 12.
             int Offset1 = findIn.IndexOf("\"");
             findIn = findIn.Substring(Offset1+1);
             int Offset2 = findIn.IndexOf("\"");
             findIn = findIn.Substring(0, Offset2);
-            int result = Int32.Parse(findIn); // if error, this build cannot cope with the format of the gamedata files
-            return result;
+            return Int32.Parse(findIn); // if error, this build cannot cope with the format of the gamedata files
         }
     }
 }
