@@ -88,10 +88,10 @@ namespace RCBot2HookInfoUpdate
             findIn = findIn.Substring(keyOS.Length);
             // The value is the text between the next pair of quotes after the OS label, so
             // "windows" "12" yields 12.
-            int Offset1 = findIn.IndexOf("\"");
-            findIn = findIn.Substring(Offset1+1);
-            int Offset2 = findIn.IndexOf("\"");
-            findIn = findIn.Substring(0, Offset2);
+            int OpenQuotePos = findIn.IndexOf("\"");
+            findIn = findIn.Substring(OpenQuotePos+1);
+            int CloseQuotePos = findIn.IndexOf("\"");
+            findIn = findIn.Substring(0, CloseQuotePos);
             return Int32.Parse(findIn); // if error, this build cannot cope with the format of the gamedata files
         }
     }
